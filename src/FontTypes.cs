@@ -1,0 +1,8 @@
+/// <summary>
+/// Unity stores enum fields as integers, so reordering these members changes saved selections.
+/// </summary>
+public enum FontTypes
+    {
+        ArialCyr,
+        CCBellyLaugh
+    }; 
