@@ -84,7 +84,7 @@ public class S3ExampleTests : IDisposable
         Assert.False(Enum.IsDefined(default(ByteEnum)));
         Assert.Equal(TargetServerTypes.Test, default(TargetServerTypes));
         Assert.Equal(new[] { 1, 4, 2 }, new[] { (int)FontTypes.CCBellyLaugh, (int)PopUpTypes.Hover, (int)TMPFontAssetTypes.CCBellyLaughSDF });
-        Assert.NotNull(typeof(BigInteger).GetField("m_digits", BindingFlags.Instance | BindingFlags.NonPublic));
+        Assert.Equal(typeof(CodeObjects.DataStructures.DigitsArray), typeof(BigInteger).GetField("m_digits", BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
     }
 
     [Fact]
