@@ -107,12 +107,12 @@ namespace Amazon.S3
 
         /// <summary>
         /// Writes the stream to the bucket folder under Key and closes it. A bucket without a folder
-        /// fails as NoSuchBucket does, with NotFound, and nothing is written.
+        /// fails as NoSuchBucket does: the result has the exception and no response, and nothing is written.
         /// </summary>
         public void PutObjectAsync(PutObjectRequest request, AmazonServiceCallback<PutObjectRequest, PutObjectResponse> callback)
         {
             string bucket = Path.Combine(Environment.GetEnvironmentVariable("S3_ROOT") ?? Directory.GetCurrentDirectory(), request.BucketName);
-            var response = new PutObjectResponse { HttpStatusCode = HttpStatusCode.NotFound };
+            PutObjectResponse response = null;
             Exception exception = null;
             using (request.InputStream)
             {
@@ -124,7 +124,7 @@ namespace Amazon.S3
                     {
                         request.InputStream.CopyTo(file);
                     }
-                    response.HttpStatusCode = HttpStatusCode.OK;
+                    response = new PutObjectResponse { HttpStatusCode = HttpStatusCode.OK };
                 }
                 else
                 {

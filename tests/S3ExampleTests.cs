@@ -127,6 +127,6 @@ public class S3ExampleTests : IDisposable
 
         Assert.Empty(Stored());
         Assert.Contains("Exception while posting the result object", errors.ToString());
-        Assert.Contains("receieved error NotFound", errors.ToString());
+        Assert.Contains("receieved error NoSuchBucket", errors.ToString());
     }
 }

@@ -215,7 +215,7 @@ namespace AWSSDK.Examples
                 else
                 {
                     Debug.LogError("\nException while posting the result object");
-                    Debug.LogError(string.Format("\n receieved error {0}", responseObj.Response.HttpStatusCode.ToString()));
+                    Debug.LogError(string.Format("\n receieved error {0}", responseObj.Exception.Message));
                 }
             });
         }
