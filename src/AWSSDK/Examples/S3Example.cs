@@ -226,9 +226,9 @@ namespace AWSSDK.Examples
             var info = Directory.GetFiles(parentDirectoryPath, "*.*");
             for (int i = 0; i < info.Length; i++)
             {
-                // Splitting on '/' keeps only the last segment, e.g. ".../out/a.txt" gives
-                // "a.txt".
-                string[] tempArray = info[i].Split(GetDirectorySplitChar());
+                // Splitting on the system's separators keeps only the last segment, e.g.
+                // ".../out/a.txt" gives "a.txt".
+                string[] tempArray = info[i].Split(GetDirectorySplitChar(), Path.AltDirectorySeparatorChar);
                 string tempFileString = tempArray[tempArray.Length - 1];
                 s3_FileUploadPath.Add(tempFileString);
                 Debug.Log("FilePath: " + info[i]);
@@ -248,7 +248,7 @@ namespace AWSSDK.Examples
             else
             {
                 //Otherwise returns The Default OS - Directory Split Char
-                split = '/';
+                split = Path.DirectorySeparatorChar;
             }
             return split;
             
