@@ -142,16 +142,16 @@ namespace AWSSDK.Examples
         public void PostMultipleObjects(string s3_UploadSourcePath)
         {
             Debug.Log("/// Retrieving multiple files ///");
-            List<string> filesName = GetFileNames(s3_UploadSourcePath);
-            for (int i=0; i <filesName.Count; i++)
+            List<string> fileNames = GetFileNames(s3_UploadSourcePath);
+            for (int i=0; i <fileNames.Count; i++)
             {
-                FileStream file = new FileStream(s3_UploadSourcePath + filesName[i], FileMode.Open, FileAccess.Read, FileShare.Read);
+                FileStream file = new FileStream(s3_UploadSourcePath + fileNames[i], FileMode.Open, FileAccess.Read, FileShare.Read);
                 Debug.Log("Creating request object");
 
                 PutObjectRequest request = new PutObjectRequest
                 {
                     BucketName = S3BucketName,
-                    Key = s3_UploadDestinationPath + filesName[i],
+                    Key = s3_UploadDestinationPath + fileNames[i],
                     InputStream = file,
                     // Added an Access Control List (ACL) to allow public read.
                     CannedACL = S3CannedACL.PublicRead,
@@ -222,19 +222,19 @@ namespace AWSSDK.Examples
 
         private List<string> GetFileNames(string parentDirectoryPath)
         {
-            List<string> s3_FileUploadPath = new List<string>();
-            var info = Directory.GetFiles(parentDirectoryPath, "*.*");
-            for (int i = 0; i < info.Length; i++)
+            List<string> fileNames = new List<string>();
+            var filePaths = Directory.GetFiles(parentDirectoryPath, "*.*");
+            for (int i = 0; i < filePaths.Length; i++)
             {
                 // Splitting on the system's separators keeps only the last segment, e.g.
                 // ".../out/a.txt" gives "a.txt".
-                string[] tempArray = info[i].Split(GetDirectorySplitChar(), Path.AltDirectorySeparatorChar);
-                string tempFileString = tempArray[tempArray.Length - 1];
-                s3_FileUploadPath.Add(tempFileString);
-                Debug.Log("FilePath: " + info[i]);
-                Debug.Log("FileName: " + tempFileString);
+                string[] pathSegments = filePaths[i].Split(GetDirectorySplitChar(), Path.AltDirectorySeparatorChar);
+                string fileName = pathSegments[pathSegments.Length - 1];
+                fileNames.Add(fileName);
+                Debug.Log("FilePath: " + filePaths[i]);
+                Debug.Log("FileName: " + fileName);
             }
-            return s3_FileUploadPath;
+            return fileNames;
         }
 
         public char GetDirectorySplitChar()
